@@ -134,6 +134,7 @@ using Boo.Lang.Runtime;
  		// The saved gun defaults to 1. It must be in 1..currentWeaponImage.Length, because the
  		// next line indexes with SelWeapon - 1.
  		SelWeapon = PlayerPrefs.GetInt("SelectedGun",1);
+ 		changeWeapon();
  		
  		currentWeaponImage[SelWeapon-1].gameObject.SetActive(true);
  		

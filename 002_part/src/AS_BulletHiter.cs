@@ -74,10 +74,10 @@ public class AS_BulletHiter : MonoBehaviour
                 if (ec.mSlider != null && ec.currentHits > -1)
                 {
                     ec.mSlider.gameObject.SetActive(true);
-                    ec.mSlider.value = ec.currentHits;
+                    ec.mSlider.value = ec.currentHits + 1;
                 }
-                // The slider shows the count from before this hit, e.g. with totHit 3 it reads 0
-                // then 1 while hits 1 and 2 land.
+                // The slider shows the count with this hit, e.g. with totHit 3 it reads 1 then 2
+                // while hits 1 and 2 land.
                 ec.currentHits++;
 
                 // Raised when one hit is left, e.g. currentHits 2 of totHit 3.
@@ -137,7 +137,7 @@ public class AS_BulletHiter : MonoBehaviour
                 if (ec.mSlider != null && ec.currentHits > -1)
                 {
                     ec.mSlider.gameObject.SetActive(true);
-                    ec.mSlider.value = ec.currentHits;
+                    ec.mSlider.value = ec.currentHits + 1;
                 }
                 ec.currentHits++;
 

@@ -69,7 +69,6 @@ public class GUI_Script : MonoBehaviour {
 			Global.isFailed = true;
 			playerBody.GetComponent<Animation>().Play("Daying_on_belt");
 			Global.isBulletHit = false;
-			// Overwrites the saved score with this run's score, whether higher or lower.
 			saveScore();
 			AudioListener.volume = 0;
 			// The coroutine waits in scaled time, so it must start before timeScale drops to 0.
@@ -84,6 +83,7 @@ public class GUI_Script : MonoBehaviour {
 		// disable controller
 		if(Global.levelComp && map.activeSelf) {
 			disableControl();
+			StartCoroutine(waitForDialog());
 		}
        
 		
@@ -154,7 +154,7 @@ public class GUI_Script : MonoBehaviour {
 
 	// save score
 	void saveScore() {
-		PlayerPrefs.SetInt ("Score", Global.totEnemy * 100);
+		PlayerPrefs.SetInt ("Score", Mathf.Max (PlayerPrefs.GetInt ("Score", 0), Global.totEnemy * 100));
 	}
 	
 	public void pauseBtnScript() {

@@ -38,9 +38,9 @@ public class RotateCamera : MonoBehaviour
         secondpoint = new Vector3(0, 0, 0);     // setting default point
         playRot = GameObject.Find("Player");    // linking character with its gameobject
         xAngle = 90;                            // setting default x angle
-        // 361 wraps to 1 degree of pitch, inside the 320..400 clamp used while dragging.
+        // 361 is inside the 320..400 clamp used while dragging; as -361 it wraps to 359, 1 degree up.
         yAngle = 361;                           // setting default y angle
-        transform.rotation = Quaternion.Euler(yAngle, xAngle, 0);   // setting drfault position
+        transform.rotation = Quaternion.Euler(-yAngle, xAngle, 0);   // setting drfault position
     }
 
     // Update is called once per frame
@@ -155,8 +155,8 @@ public class RotateCamera : MonoBehaviour
                                     xAngle = xAngle - 360;
                                 }
 
-                                // Pitch is negated here while Start uses +yAngle, so the first
-                                // drag frame can jump from the starting pose.
+                                // Pitch is negated here as in Start, so the first drag frame
+                                // does not jump from the starting pose.
                                 transform.rotation = Quaternion.Euler(-yAngle, xAngle, 0);
                             }
                         }
