@@ -5,12 +5,10 @@ using UnityEngine;
 /// </summary>
 public class AS_Bullet : MonoBehaviour
 {
-    public float range = 1000f;
-
     void Start()
     {
         RaycastHit hit;
-        if (Physics.Raycast(transform.position, transform.forward, out hit, range))
+        if (Physics.Raycast(transform.position, transform.forward, out hit))
         {
             AS_BulletHiter hiter = hit.collider.GetComponentInParent<AS_BulletHiter>();
             if (hiter)
