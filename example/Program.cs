@@ -107,6 +107,7 @@ public static class Program
         string colour = c.Equals(Color.green) ? "green" : c.Equals(Color.yellow) ? "yellow" : c.Equals(Color.red) ? "red" : "none";
         Texture crosshair = Engine.drawn.Select(d => d.texture).FirstOrDefault(t => t == pr.targetPointer || t == pr.targetPointerRed);
         Vector3 look = pr.transform.eulerAngles;
+        Vector3 stick = Find<RotateCamera>().stick.transform.position;
         PlayerProperties pp = pr.SPlayerProperties;
         var guns = new[] { pp.GunTT, pp.GunTTParent, pp.GunMachine, pp.RL, pp.rocketGun, pp.bazokaGun }.Where(g => g.activeSelf).Select(g => g.name);
         var open = new List<string>();
@@ -118,7 +119,7 @@ public static class Program
         if (pr.weaponAnimator.gameObject.activeSelf && pr.weaponAnimator.state == "weapon_dialog_in") open.Add("weapon-dialog");
         if (pr.zoomSlider.gameObject.activeSelf) open.Add("zoom-slider");
         Console.WriteLine($"{time} {pr.healthText.text} {colour} bar={gui.healthBar.fillAmount:0.00} score={gui.scoreText.text} best={gui.bScoreText.text}"
-            + $" crosshair={(crosshair ? crosshair.name : "none")} fov={pr.GetComponent<Camera>().fieldOfView:0.#} pitch={look.x:0.#} yaw={look.y:0.#}"
+            + $" crosshair={(crosshair ? crosshair.name : "none")} fov={pr.GetComponent<Camera>().fieldOfView:0.#} pitch={look.x:0.#} yaw={look.y:0.#} stick=({stick.x:0},{stick.y:0})"
             + $" weapon={pr.SelWeapon} gun={string.Join("+", guns)} rockets={pr.counterRL} open=[{string.Join(",", open)}]");
 
         GameObject level = GameObject.FindGameObjectWithTag("Level");

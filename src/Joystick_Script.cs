@@ -18,7 +18,7 @@ public class Joystick_Script : MonoBehaviour
         for (int i = 0; i < Input.touchCount; i++)
         {
             Touch touch = Input.GetTouch(i);
-            if (touch.phase != TouchPhase.Ended && GetComponent<GUITexture>().HitTest(touch.position))
+            if (touch.phase != TouchPhase.Ended && touch.phase != TouchPhase.Canceled && GetComponent<GUITexture>().HitTest(touch.position))
                 transform.position = touch.position;
         }
     }

@@ -100,6 +100,15 @@ public class GameTests
         Play("touch 1 moved 1000 500", "frames 1", "touch 1 moved 1400 300", "frames 1", "touch 1 ended 200 200", "frames 1");
         Assert.Equal(turned, Look);
         Assert.Equal(0, stick.position.x);
+
+        // Lifted in an aim zone, the stick's finger still lets it go; a drag finger lifted outside
+        // the aim zones, or cancelled, lets the next drag turn.
+        Play("touch 2 began 200 200", "frames 1", "touch 2 moved 300 300", "frames 1", "touch 2 moved 1000 500", "frames 1", "touch 2 ended 1000 500", "frames 1");
+        Assert.Equal(0, stick.position.x);
+        Play("touch 3 began 1000 500", "frames 1", "touch 3 moved 200 200", "frames 1", "touch 3 ended 200 200", "frames 1");
+        Play("touch 4 began 1000 500", "frames 1", "touch 4 canceled 1000 500", "frames 1");
+        Drag(1000, 500, 1500, 500);
+        Assert.NotEqual(turned, Look);
     }
 
     [Fact]
@@ -130,6 +139,7 @@ public class GameTests
         EnemyController enemy = Enemy("Enemy1");
         Drag(1000, 500, 1000, 426);
         Play("press fireDown");
+        enemy.mSlider = null;
         Until(() => enemy.currentHits != 0);
         Assert.Equal(-1, enemy.currentHits);
     }
@@ -155,10 +165,12 @@ public class GameTests
         Play("frames 10");
         Assert.True(Hud.levelComp.activeSelf);
 
-        Play("press nextBtnScript", "press fireDown");
+        Play("press nextBtnScript");
         Assert.Contains("ad: interstitial", output.ToString());
         EnemyController next = Enemy("Enemy1");
         Assert.IsType<EnemyController>(next);
+        next.mSlider = null;
+        Play("press fireDown");
         Until(() => next.currentHits == -1, 100);
         clips.Add(Playing(next));
         int first = Array.IndexOf(Level.enemyClips, clips[0]);

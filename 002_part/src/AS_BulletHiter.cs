@@ -89,7 +89,8 @@ public class AS_BulletHiter : MonoBehaviour
                 // A collider named "head" kills at once, whatever the hit count.
                 if (ec.currentHits >= totHit || hit.collider.gameObject.name.Equals("head"))
                 {
-                    ec.mSlider.gameObject.SetActive(false);
+                    if (ec.mSlider != null)
+                        ec.mSlider.gameObject.SetActive(false);
                     // Cycles 0, 1, 2 across kills; each destroy delay is set to fit the clip's
                     // speed.
                     if (randDie % 3 == 0)
@@ -148,7 +149,8 @@ public class AS_BulletHiter : MonoBehaviour
 
                 if (ec.currentHits >= totHit || hit.collider.gameObject.name.Equals("head"))
                 {
-                    ec.mSlider.gameObject.SetActive(false);
+                    if (ec.mSlider != null)
+                        ec.mSlider.gameObject.SetActive(false);
                     if (randDie % 3 == 0)
                     {
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Die_knocked_backward"].speed = 0.3f;

@@ -161,9 +161,9 @@ public class RotateCamera : MonoBehaviour
                             }
                         }
 
-                        // if touch is release then touch id will be back to normal or 
+                        // if touch is release or cancelled then touch id will be back to normal or 
                         // will be equal to zero
-                        if (Input.GetTouch(i).phase == TouchPhase.Ended)
+                        if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                         {
                             // Only the drag finger's release ends the drag, and it clears the
                             // latch so a new touch can take over; currentIndex falls back to 0,
@@ -180,13 +180,14 @@ public class RotateCamera : MonoBehaviour
                     }
 
                     // Lets a joystick finger that slides into an aim zone be released there, so
-                    // controllerId does not stay stuck.
-                    if (Input.GetTouch(i).phase == TouchPhase.Ended)
+                    // controllerId does not stay stuck and the joystick goes back to rest.
+                    if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
                     {
                         if (controllerId == Input.GetTouch(i).fingerId)
                         {
                             // when controller touch is released then id is reset
                             controllerId = -1;
+                            stick.Restart();
                         }
 
                     }
@@ -206,7 +207,7 @@ public class RotateCamera : MonoBehaviour
                     controllerId = Input.GetTouch(i).fingerId;
                 }
             }
-            if (Input.GetTouch(i).phase == TouchPhase.Ended)
+            if (Input.GetTouch(i).phase == TouchPhase.Ended || Input.GetTouch(i).phase == TouchPhase.Canceled)
             {
                 if (controllerId == Input.GetTouch(i).fingerId)
                 {
@@ -215,6 +216,13 @@ public class RotateCamera : MonoBehaviour
                     controllerId = -1;
                     // Returns the joystick to rest once its finger lifts.
                     stick.Restart();
+                }
+                // A drag finger released outside the aim zones ends the drag too.
+                else if (Global.isAllow && currentIndex == Input.GetTouch(i).fingerId)
+                {
+                    Global.isAllow = false;
+                    currentIndex = 0;
+                    totTouch = 0;
                 }
             }
         }
