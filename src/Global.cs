@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// The game's shared state, read and written by the scripts of both parts.
+/// The game's shared state, read and written by the game's scripts.
 /// </summary>
 public class Global
 {
