@@ -26,7 +26,7 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Engine.Reset();
         Engine.levelBuilder = Level.Build;
-        Global.loadDefluatValue();
+        Global.loadDefaultValue();
         Global.totEnemy = Global.checkPoint = 0;
         Global.currentLevel = 1;
         Level.Build(1);

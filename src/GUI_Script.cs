@@ -189,7 +189,7 @@ public class GUI_Script : MonoBehaviour {
 		}
 		// timeScale persists across scene loads, so it is reset before reloading.
 		Time.timeScale=1;
-		Global.loadDefluatValue ();
+		Global.loadDefaultValue ();
 		pauseBtn.SetActive (true);
 		Global.isTouch = true;
 		Application.LoadLevel(1);
@@ -204,7 +204,7 @@ public class GUI_Script : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 		}
 		Time.timeScale=1;
-		Global.loadDefluatValue ();
+		Global.loadDefaultValue ();
 		Global.isTouch = true;
 		pauseBtn.SetActive (true);
 		Application.LoadLevel(0);
@@ -221,7 +221,7 @@ public class GUI_Script : MonoBehaviour {
 			GetComponent<AudioSource>().Play();
 		}
 		Time.timeScale=1;
-		Global.loadDefluatValue ();
+		Global.loadDefaultValue ();
 		Global.isTouch = true;
 		pauseBtn.SetActive (true);
 		Application.LoadLevel(1);

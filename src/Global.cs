@@ -16,11 +16,11 @@ public class Global
 
     static Global()
     {
-        loadDefluatValue();
+        loadDefaultValue();
     }
 
     // Puts the per-level state back to its start values; the level counter is kept.
-    public static void loadDefluatValue()
+    public static void loadDefaultValue()
     {
         currentHealth = 500;
         isFailed = isPause = isDialog = levelComp = isPlayerDead = false;

@@ -880,7 +880,7 @@ using Boo.Lang.Runtime;
  	{
  		Time.timeScale = 1;
  		
- 		Global.loadDefluatValue();
+ 		Global.loadDefaultValue();
  		Application.LoadLevel(0);
  	}
  	 
