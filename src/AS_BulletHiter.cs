@@ -48,9 +48,6 @@ public class AS_BulletHiter : MonoBehaviour
 	// Called when current bullet hits something.
 	public virtual void OnHit (RaycastHit hit, AS_Bullet bullet)
 	{
-        // Read but never used in this method.
-        float sen = PlayerPrefs.GetFloat("Sen", 0.5f);
-
         Global.isShoot = true;
         // Reset the time scale.
         Time.timeScale = 1f;
