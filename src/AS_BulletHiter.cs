@@ -20,12 +20,12 @@ public class AS_BulletHiter : MonoBehaviour
     /// Static, so the choice of death animation rotates through three clips across all instances,
     /// not per enemy.
     /// </summary>
-    static int randDie = 0;     // random number
+    static int deathCount = 0;  // kills so far; picks the death clip
 	RaycastHit mHit;
     int enemyCount;
     GameObject enemies;
     bool once; // allow once
-    public GameObject hsSound; // head sot sound
+    public GameObject hsSound; // head shot sound
 
     private void OnDestroy()
     {
@@ -90,14 +90,14 @@ public class AS_BulletHiter : MonoBehaviour
                         ec.mSlider.gameObject.SetActive(false);
                     // Cycles 0, 1, 2 across kills; each destroy delay is set to fit the clip's
                     // speed.
-                    if (randDie % 3 == 0)
+                    if (deathCount % 3 == 0)
                     {
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Die_knocked_backward"].speed = 0.3f;
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Die_knocked_backward"].layer = 2;
                         hit.collider.gameObject.GetComponentInParent<Animation>().Play("Die_knocked_backward");
                         Destroy(hit.collider.gameObject.transform.parent.gameObject, 1.8f);
                     }
-                    else if (randDie % 3 == 1)
+                    else if (deathCount % 3 == 1)
                     {
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Daying_on_belt"].speed = 1f;
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Daying_on_belt"].layer = 2;
@@ -111,7 +111,7 @@ public class AS_BulletHiter : MonoBehaviour
                         hit.collider.gameObject.GetComponentInParent<Animation>().Play("MG_Die_on_back");
                         Destroy(hit.collider.gameObject.transform.parent.gameObject, 1.8f);
                     }
-                    randDie++;
+                    deathCount++;
                     // Removing the rigidbody and collider keeps a dying enemy from taking more
                     // hits during its death animation.
                     Destroy(hit.collider.GetComponentInParent<Rigidbody>());
@@ -148,14 +148,14 @@ public class AS_BulletHiter : MonoBehaviour
                 {
                     if (ec.mSlider != null)
                         ec.mSlider.gameObject.SetActive(false);
-                    if (randDie % 3 == 0)
+                    if (deathCount % 3 == 0)
                     {
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Die_knocked_backward"].speed = 0.3f;
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Die_knocked_backward"].layer = 2;
                         hit.collider.gameObject.GetComponentInParent<Animation>().Play("Die_knocked_backward");
                         Destroy(hit.collider.gameObject.transform.parent.gameObject, 1.8f);
                     }
-                    else if (randDie % 3 == 1)
+                    else if (deathCount % 3 == 1)
                     {
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Daying_on_belt"].speed = 1f;
                         hit.collider.gameObject.GetComponentInParent<Animation>()["Daying_on_belt"].layer = 2;
@@ -170,7 +170,7 @@ public class AS_BulletHiter : MonoBehaviour
                         Destroy(hit.collider.gameObject.transform.parent.gameObject, 1.8f);
                     }
 
-                    randDie++;
+                    deathCount++;
                     Destroy(hit.collider.GetComponentInParent<Rigidbody>());
                     hsSound.GetComponent<AudioSource>().Play();
                     Destroy(hit.collider);
