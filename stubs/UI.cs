@@ -1,5 +1,5 @@
-// Stand-in for Unity's UI package (UnityEngine.UI), and for two namespaces the scripts import and
-// call nothing from: each has one empty type so that its using line resolves.
+// Stand-in for Unity's UI package (UnityEngine.UI), and for UnityEngine.SceneManagement, which the
+// scripts import and call nothing from: it has one empty type so that its using line resolves.
 namespace UnityEngine.UI
 {
     public class Text : Behaviour
@@ -23,9 +23,4 @@ namespace UnityEngine.UI
 namespace UnityEngine.SceneManagement
 {
     public static class SceneManager { }
-}
-
-namespace Boo.Lang.Runtime
-{
-    public static class RuntimeServices { }
 }
