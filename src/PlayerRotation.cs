@@ -69,7 +69,7 @@ using System.Collections.Generic;
  	public Image sniperZoomImage;
  	public float clockFGMaxWidth;
  	public Camera playerCamera;
- 	object startTime;
+ 	float startTime;
  
  	public bool isDetech = false;
  	
