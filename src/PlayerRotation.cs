@@ -12,7 +12,7 @@ using System.Collections.Generic;
  	public GameObject rlRocket;
  	public static float rotationSpeed = 130;
  	public GameObject prefebRLPartical,gunFireFlamePos,gunFireFlame;
- 	private GameObject prefebRL;
+ 	private GameObject firedRocket;
  	public GameObject prefabExplosion;
  	public GameObject enemyRegdollPrefab;
  	public GameObject enemyFirePos;
@@ -422,11 +422,11 @@ using System.Collections.Generic;
  			counterRL--;
  			
  			prefebRLPartical.gameObject.SetActive(true);
- 			prefebRL = Instantiate (rlRocket, rlRocket.transform.position , rlRocket.transform.rotation) as GameObject;	
+ 			firedRocket = Instantiate (rlRocket, rlRocket.transform.position , rlRocket.transform.rotation) as GameObject;	
  			
  			// The force is given in this transform's local forward direction, so the rocket flies
  			// where the camera faces and not along its spawn rotation.
- 			prefebRL.GetComponent<Rigidbody>().AddForce (transform.TransformDirection(new Vector3(0,0,1800)));			
+ 			firedRocket.GetComponent<Rigidbody>().AddForce (transform.TransformDirection(new Vector3(0,0,1800)));			
  		
  			if(rlGunBurst > 0)
  			{
@@ -582,7 +582,7 @@ using System.Collections.Generic;
  				explosion = Instantiate(prefabExplosion, rocketHit.point, transform.rotation) as GameObject;
  				
  				Destroy(explosion, 2);
- 				Destroy(prefebRL);
+ 				Destroy(firedRocket);
  				
  				// The gate object itself is destroyed unless it is tagged Untagged.
  				if(rocketHit.collider.name != "Terrain" && rocketHit.collider.tag != "Untagged")
@@ -595,7 +595,7 @@ using System.Collections.Generic;
  				AudioSource.PlayClipAtPoint(blastFireSound, transform.position);
  				
  				Destroy(explosion, 2);
- 				Destroy(prefebRL);
+ 				Destroy(firedRocket);
  			}
  		}
  	}
