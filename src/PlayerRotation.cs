@@ -132,7 +132,7 @@ using System.Collections.Generic;
  		
  		// The saved gun defaults to 1. It must be in 1..currentWeaponImage.Length, because the
  		// next line indexes with SelWeapon - 1.
- 		SelWeapon = PlayerPrefs.GetInt("SelectedGun",1);
+ 		SelWeapon = PlayerPrefs.GetInt("SelectedGun", WEAPON_TT);
  		changeWeapon();
  		
  		currentWeaponImage[SelWeapon-1].gameObject.SetActive(true);
@@ -621,7 +621,7 @@ using System.Collections.Generic;
  	{
 		// This reads the saved gun, which is the weapon being put away, because changeWeapon has
 		// not saved the new one yet.
-		int key = PlayerPrefs.GetInt("SelectedGun", 1);
+		int key = PlayerPrefs.GetInt("SelectedGun", WEAPON_TT);
 
  		GameObject weapon = weaponAnimation[key - 1];
             
@@ -655,7 +655,7 @@ using System.Collections.Generic;
         
  		currentWeaponImage[0].gameObject.SetActive(true);
  			
- 		SelWeapon = 1;
+ 		SelWeapon = WEAPON_TT;
  	}
  
  	
@@ -674,7 +674,7 @@ using System.Collections.Generic;
  		
  		currentWeaponImage[1].gameObject.SetActive(true);
  		
- 		SelWeapon = 2;
+ 		SelWeapon = WEAPON_GUN;
  	}
 	
  	
@@ -692,7 +692,7 @@ using System.Collections.Generic;
  		
  		currentWeaponImage[2].gameObject.SetActive(true);
  		
- 		SelWeapon = 3;
+ 		SelWeapon = WEAPON_RL;
  	}
  	
  	
@@ -810,9 +810,9 @@ using System.Collections.Generic;
  		SPlayerProperties.bazokaGun.SetActive(false);
  		SPlayerProperties.GunTTParent.SetActive(false);
  
- 		if(SelWeapon == 3)
+ 		if(SelWeapon == WEAPON_RL)
  		{
- 			PlayerPrefs.SetInt("SelectedGun", 3);
+ 			PlayerPrefs.SetInt("SelectedGun", WEAPON_RL);
  			
  			PlayerPrefs.Save();
  			
@@ -823,9 +823,9 @@ using System.Collections.Generic;
  			SPlayerProperties.RL.SetActive(true);
  		}
  		
- 		if(SelWeapon == 2)
+ 		if(SelWeapon == WEAPON_GUN)
  		{
- 			PlayerPrefs.SetInt("SelectedGun", 2);
+ 			PlayerPrefs.SetInt("SelectedGun", WEAPON_GUN);
  			
  			PlayerPrefs.Save();
  			
@@ -836,9 +836,9 @@ using System.Collections.Generic;
  			SPlayerProperties.GunMachine.SetActive(true);
  		}
  		  
- 		if(SelWeapon == 1)
+ 		if(SelWeapon == WEAPON_TT)
  		{
- 			PlayerPrefs.SetInt("SelectedGun", 1);
+ 			PlayerPrefs.SetInt("SelectedGun", WEAPON_TT);
  			PlayerPrefs.Save();
  			
  			Global.selGun = SelWeapon;
